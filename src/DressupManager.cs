@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using SYSALIN.BRIVEREX;
 using System;
 using GoogleMobileAds.Api;
 

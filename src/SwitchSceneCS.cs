@@ -21,7 +21,7 @@ public class SwitchSceneCS : MonoBehaviour {
         SceneManager.LoadScene(SceneManager.GetActiveScene().name);
     }
     
-    void LoadLevel (string str) {
+    public void LoadLevel (string str) {
         settingMngr.BtnClickSnd();
         levelName = str;
         // The short delay lets the click sound start before the scene is unloaded.
