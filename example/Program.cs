@@ -44,7 +44,7 @@ public static class Program
             case "drag": Drag(w[1], Num(w[2]), Num(w[3]), w.Length > 4 ? Num(w[4]) : 0.5f); break;
             case "wait": Wait(Num(w[1])); break;
             case "show": Show(); break;
-            case "scene": SceneManager.LoadScene(w[1]); Engine.RunFrame(FrameTime); Engine.RunFrame(FrameTime); break;
+            case "scene": SceneManager.LoadScene(w[1]); Wait(0.1f); break;
             default: Console.WriteLine("unknown command: " + w[0]); break;
         }
     }
@@ -56,17 +56,26 @@ public static class Program
         for (int i = 0; i < Math.Max(1, (int)Math.Round(seconds / FrameTime)); i++) Engine.RunFrame(FrameTime);
     }
 
-    /// <summary>The first active object of that name that a touch can reach, or null with a line saying why.</summary>
+    /// <summary>The first active object of that name that a touch can reach, or null with a line saying why.
+    /// A touch passes through an object whose CanvasGroup (its own or a parent's) is not interactable
+    /// or blocks no raycasts.</summary>
     static GameObject Target(string name)
     {
-        var go = GameObject.Find(name);
-        if (go == null) { Console.WriteLine("no active object named " + name); return null; }
+        var named = Engine.AllObjects().Where(g => g.name == name && g.activeInHierarchy).ToList();
+        if (named.Count == 0) { Console.WriteLine("no active object named " + name); return null; }
+        var go = named.FirstOrDefault(Reachable);
+        if (go == null) Console.WriteLine("refused: " + name + " is locked");
+        return go;
+    }
+
+    static bool Reachable(GameObject go)
+    {
         for (var t = go.transform; t != null; t = t.parent)
         {
             var cg = t.GetComponent<CanvasGroup>();
-            if (cg != null && (!cg.interactable || !cg.blocksRaycasts)) { Console.WriteLine("refused: " + name + " is locked"); return null; }
+            if (cg != null && (!cg.interactable || !cg.blocksRaycasts)) return false;
         }
-        return go;
+        return true;
     }
 
     static void Click(string name)

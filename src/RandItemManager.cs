@@ -76,6 +76,9 @@ public class RandItemManager : MonoBehaviour
 		{
 			chars [j].name = j.ToString ();
 		}
+		// A new round starts at the first customer.
+		tempVariable.CharCount = 0;
+		checkRewardItems ();
 		GenerateRandVegs ();
 	}
 

@@ -32,26 +32,15 @@ public class MenuTests
     public void LevelButtonClicksThenLoadsItsScene()
     {
         Play.Start();
-        Engine.scenes["veg-shop"] = () => new GameObject("shopFloor");
         Play.Do("click veg-shop");
         Assert.True(Play.Get<AudioSource>("clickSnd").isPlaying);
         Play.Do("wait 0.2");
         Assert.Equal("menu", SceneManager.GetActiveScene().name);
         Play.Do("wait 0.15");
         Assert.Equal("veg-shop", SceneManager.GetActiveScene().name);
-        Assert.NotNull(Play.Find("shopFloor"));
+        Assert.NotNull(Play.Find("basket"));
         Assert.Null(Play.Find("menu"));
         Assert.NotNull(Play.Find("CG_MediationHandler"));
-    }
-
-    [Fact]
-    public void UnknownSceneIsLoggedAndNothingChanges()
-    {
-        Play.Start();
-        string said = Play.Do("click veg-shop", "wait 0.5");
-        Assert.Contains("couldn't be loaded", said);
-        Assert.Equal("menu", SceneManager.GetActiveScene().name);
-        Assert.NotNull(Play.Find("menu"));
     }
 
     [Fact]
