@@ -20,6 +20,11 @@ public static class Scenes
         Engine.scenes["cash-veg"] = CashVeg;
         Engine.scenes["money"] = Money;
         Engine.scenes["checkout-veg"] = CheckoutVeg;
+        Engine.scenes["dressup"] = () => { Dressup("dressup", "Dress", 6, "menu"); Done(); };
+        Engine.scenes["cake"] = Cake;
+        Engine.scenes["cake-box"] = CakeBox;
+        Engine.scenes["cash-cake"] = CashCake;
+        Engine.scenes["checkout-cake"] = CheckoutCake;
     }
 
     // ---- helpers ----
@@ -360,6 +365,164 @@ public static class Scenes
         m.flower2 = Particle("flower2");
         m.ad = Obj("ad", null, 0, 300, false);
         m.NextCustomerBtn = Btn("NextCustomerBtn", () => sw.LoadLevel("billing-veg"), null, 500, -250, false);
+        m.nextBtn = Btn("nextBtn", () => sw.LoadLevel("menu"), null, 500, -350, false);
+        Done();
+    }
+
+    // ---- dress-up and the cake ----
+
+    /// <summary>A DressupManager scene: the model's parts, the part buttons (panel2), each part's two
+    /// groups of four draggable items (panel3), the two reward badges, done and next.</summary>
+    static DressupManager Dressup(string name, string mode, int parts, string next)
+    {
+        Begin(name);
+        var m = root.Add<DressupManager>();
+        var sw = GameSwitcher();
+        m.gameMode = mode;
+        m.levelMode = mode;
+        m.myCamera = Cam();
+        m.hitAmnt = 50;
+        m.finalCheckAry = new int[parts];
+        m.model = Obj("model");
+        m.modelParts = new GameObject[parts];
+        var props = new Sprite[parts][];
+        for (int n = 0; n < parts; n++)
+        {
+            m.modelParts[n] = Img("modelPart" + n, m.model, 0, 200 - 80 * n, null, false).gameObject;
+            props[n] = Sprs(mode.ToLower() + n + "_", 8);
+        }
+        m.props0Sprs = props[0]; m.props1Sprs = props[1]; m.props2Sprs = props[2]; m.props3Sprs = props[3];
+        if (parts > 4) { m.props4Sprs = props[4]; m.props5Sprs = props[5]; }
+
+        m.panel2 = Obj("panel2", null, -550, 0);
+        m.panel2.Add<Animator>();
+        m.panel2G1 = Obj("panel2G1", m.panel2);
+        m.panel2G2 = Obj("panel2G2", m.panel2, 0, 0, false);
+        for (int i = 0; i < parts; i++)
+        {
+            int n = i;
+            Btn("partBtn" + n, () => m.ShowPanel3Parts(n), n < 3 ? m.panel2G1 : m.panel2G2, 0, 200 - 100 * (n % 3));
+        }
+        Btn("panel2Next", () => m.ShowPanel2G(1), m.panel2, 0, -150);
+        Btn("panel2Back", () => m.ShowPanel2G(0), m.panel2, 0, 300);
+
+        m.panel3 = Obj("panel3", null, -400, 0, false);
+        m.panel3.Add<Animator>();
+        m.Panel3Parts = new GameObject[parts];
+        for (int n = 0; n < parts; n++)
+        {
+            var part = Obj("part" + n, m.panel3, 0, 0, false);
+            var g1 = Obj("group1", part);
+            var g2 = Obj("group2", part);
+            for (int i = 0; i < 8; i++)
+            {
+                var item = Img("item" + n + "_" + i, i < 4 ? g1 : g2, 0, 150 - 100 * (i % 4), props[n][i]).gameObject;
+                item.Group();
+                var im = item.Add<ItemManager>();
+                im.myGroup = n;
+                im.myID = i;
+                item.Drags(null, go => m.OnDrag(go), go => m.EndDrag(go));
+            }
+            m.Panel3Parts[n] = part;
+        }
+        m.curChilLength = 4;
+        m.p3BtnUp = Btn("p3BtnUp", () => m.ShowCurrentP3Group(0), m.panel3, 0, 250, false);
+        m.p3BtnDown = Btn("p3BtnDown", () => m.ShowCurrentP3Group(1), m.panel3, 0, -250);
+        GameObject reward1 = null, reward2 = null;
+        m.reward1 = reward1 = Btn("reward1", () => m.rewardAdClick(reward1), m.panel3, 0, 0, false);
+        m.reward2 = reward2 = Btn("reward2", () => m.rewardAdClick(reward2), m.panel3, 0, 0, false);
+        m.adPop1 = Obj("adPop1", null, 0, 0, false);
+        Btn("playBtn", m.closeAndPlayAd, m.adPop1);
+        m.adPop2 = Obj("adPop2", null, 0, 0, false);
+        m.doneBtn = Btn("doneBtn", m.FromDone, null, 500, 300, false);
+        m.nextBtn = Btn("nextBtn", () => sw.LoadLevel(next), null, 500, -350, false);
+        m.ad = Obj("ad", null, 0, 300, false);
+        m.partcle = Particle("particle");
+        m.flower1 = Particle("flower1");
+        m.flower2 = Particle("flower2");
+        m.rewardPart = Particle("rewardPart");
+        m.revSnd = Snd("revSnd");
+        m.btnSnd = Snd("btnSnd");
+        return m;
+    }
+
+    static void Cake()
+    {
+        var m = Dressup("cake", "Cake", 4, "cake-box");
+        m.parentObj = Obj("toppings", m.model, 0, 250).transform;
+        m.objs = new GameObject[4];
+        for (int i = 0; i < 4; i++)
+        {
+            var topping = GameObject.CreatePrefab("topping" + i);
+            topping.Add<Image>().sprite = Spr("topping" + i, 0.5f, 0.5f);
+            m.objs[i] = topping;
+            GameObject button = null;
+            button = Btn("toppingBtn" + i, () => m.CreateGameObject(button), null, 300, 200 - 100 * i);
+            button.Add<ItemManager>().myID = i;
+        }
+        Done();
+    }
+
+    static void CakeBox()
+    {
+        var m = Dressup("cake-box", "CakeBox", 4, "cash-cake");
+        m.model.SetActive(false);
+        m.panel2.SetActive(false);
+        m.dummyModel = Obj("dummyModel");
+        m.dummyModelParts = new Image[4];
+        for (int i = 0; i < 4; i++) m.dummyModelParts[i] = Img("cakeLayer" + i, m.dummyModel, 0, 200 - 80 * i);
+        Btn("boxBtn", m.ShoeCakeBox, null, 300, -300);
+        Done();
+    }
+
+    /// <summary>Four images of the cake's layers on a parent.</summary>
+    static Image[] Layers(string prefix, GameObject parent)
+    {
+        var layers = new Image[4];
+        for (int i = 0; i < 4; i++) layers[i] = Img(prefix + i, parent, 0, 0);
+        return layers;
+    }
+
+    static void CashCake()
+    {
+        Begin("cash-cake");
+        var m = root.Add<CashCakeManager>();
+        var sw = GameSwitcher();
+        m.cam = Cam();
+        m.scanner = Img("scanner", null, 100, -100, Spr("scanner"), false).gameObject;
+        var item = Img("tableItem0", null, -200, -100, null, false);
+        m.tableItem = new[] { item };
+        m.tItem = item.gameObject.Drags(_ => m.bDragItem(), _ => m.dragItem(), _ => m.dropItem());
+        m.cake = Layers("cake", m.tItem);
+        m.basketItem = Img("basketItem", null, 125, -100, null, false).gameObject;
+        m.cake2 = Layers("cake2_", m.basketItem);
+        m.rateDisp = Txt("rateDisp", null, 0, 100);
+        m.chars = Chars();
+        m.revSnd = Snd("revSnd");
+        m.scanSnd = Snd("scanSnd");
+        m.spark = Particle("spark");
+        m.nextBtn = Btn("nextBtn", () => sw.LoadLevel("money"), null, 500, -350, false);
+        Done();
+    }
+
+    static void CheckoutCake()
+    {
+        Begin("checkout-cake");
+        var m = root.Add<checkoutCake>();
+        var sw = GameSwitcher();
+        m.cam = Cam();
+        m.bag = Img("bag", null, 300, -100, Spr("bag")).gameObject;
+        m.tableItem = new[] { Img("tableItem0", null, -300, -100).gameObject.Drags(_ => m.bDragItem(0), _ => m.dragItem(), _ => m.dropItem()) };
+        m.bagItem = new[] { Img("bagItem0", m.bag, 0, 10, null, false).gameObject };
+        m.cake = Layers("cake", m.tableItem[0]);
+        m.cake2 = Layers("cake2_", m.bagItem[0]);
+        m.hand = Img("hand", null, 0, 0, Spr("hand"), false).gameObject;
+        m.chars = Chars();
+        m.revSnd = Snd("revSnd");
+        m.spark = Particle("spark");
+        m.flower1 = Particle("flower1");
+        m.flower2 = Particle("flower2");
+        m.ad = Obj("ad", null, 0, 300, false);
         m.nextBtn = Btn("nextBtn", () => sw.LoadLevel("menu"), null, 500, -350, false);
         Done();
     }
