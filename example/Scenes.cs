@@ -17,14 +17,20 @@ public static class Scenes
         Engine.scenes["menu"] = Menu;
         Engine.scenes["veg-shop"] = VegShop;
         Engine.scenes["billing-veg"] = BillingVeg;
-        Engine.scenes["cash-veg"] = CashVeg;
+        Engine.scenes["cash-veg"] = () => CashSix("cash-veg", typeof(CashVegManager));
         Engine.scenes["money"] = Money;
         Engine.scenes["checkout-veg"] = CheckoutVeg;
         Engine.scenes["dressup"] = () => { Dressup("dressup", "Dress", 6, "menu"); Done(); };
         Engine.scenes["cake"] = Cake;
         Engine.scenes["cake-box"] = CakeBox;
-        Engine.scenes["cash-cake"] = CashCake;
-        Engine.scenes["checkout-cake"] = CheckoutCake;
+        Engine.scenes["cash-cake"] = () => CashOne("cash-cake", typeof(CashCakeManager));
+        Engine.scenes["checkout-cake"] = () => CheckoutOne("checkout-cake", typeof(checkoutCake));
+        Engine.scenes["sweet-shop"] = SweetShop;
+        Engine.scenes["cash-sweet"] = () => CashOne("cash-sweet", typeof(CashSweetManager));
+        Engine.scenes["checkout-sweet"] = () => CheckoutOne("checkout-sweet", typeof(checkoutSweet));
+        Engine.scenes["cleaning-shop"] = CleaningShop;
+        Engine.scenes["cash-clean"] = () => CashSix("cash-clean", typeof(CashCleanManager));
+        Engine.scenes["checkout-clean"] = () => { SwitchSceneCS sw; CheckoutSix("checkout-clean", typeof(checkoutClean), out sw); Done(); };
     }
 
     // ---- helpers ----
@@ -199,23 +205,7 @@ public static class Scenes
         }
         m.btn1 = Obj("btn1", null, -550, 300).Drags(_ => m.MoveLeft(true), null, _ => m.MoveLeft(false));
         m.btn2 = Obj("btn2", null, 550, 300).Drags(_ => m.MoveRight(true), null, _ => m.MoveRight(false));
-        m.dragObj = Img("dragObj", null, 0, 0, null, false).gameObject;
-        m.basket = Img("basket", null, 400, -250, Spr("basket")).gameObject;
-        m.basketProps = new GameObject[6];
-        for (int i = 0; i < 6; i++) m.basketProps[i] = Img("basketProp" + i, m.basket, -50 + 20 * i, 10, null, false).gameObject;
-        m.panel1 = Obj("panel1", null, -400, -250);
-        m.panelProps = new GameObject[6];
-        for (int i = 0; i < 6; i++)
-        {
-            var prop = Img("panelProp" + i, m.panel1, -100 + 40 * i, 0).gameObject;
-            prop.Add<ItemManager>().myPart = Img("tick", prop, 10, -10, Spr("tick"), false).gameObject;
-            m.panelProps[i] = prop;
-        }
-        m.charPos1 = Obj("charPos1", null, -700, -100);
-        m.charPos2 = Obj("charPos2", null, -300, -100);
-        m.charPos3 = Obj("charPos3", null, 700, -100);
-        m.customer = Obj("customer", null, -700, -100);
-        m.chars.AddRange(Chars(m.customer));
+        Counter(m, 6);
         m.adPop1 = Obj("adPop1", null, 0, 0, false);
         Btn("playBtn", m.closeAndPlayAd, m.adPop1);
         m.adPop2 = Obj("adPop2", null, 0, 0, false);
@@ -281,34 +271,6 @@ public static class Scenes
         Done();
     }
 
-    static void CashVeg()
-    {
-        Begin("cash-veg");
-        var m = root.Add<CashVegManager>();
-        var sw = GameSwitcher();
-        m.cam = Cam();
-        m.scanner = Img("scanner", null, 100, -100, Spr("scanner"), false).gameObject;
-        m.basketItem = new Image[6];
-        m.tableItem = new Image[6];
-        m.barcode1 = new Text[6];
-        m.barcode2 = new Text[6];
-        for (int i = 0; i < 6; i++)
-        {
-            m.tableItem[i] = Img("tableItem" + i, null, -200, -100, null, false);
-            m.tableItem[i].gameObject.Drags(_ => m.bDragItem(), _ => m.dragItem(), _ => m.dropItem());
-            m.barcode1[i] = Txt("barcode", m.tableItem[i].gameObject);
-            m.basketItem[i] = Img("basketItem" + i, null, 105 + 20 * i, -100, null, false);
-            m.barcode2[i] = Txt("barcode", m.basketItem[i].gameObject);
-        }
-        m.rateDisp = Txt("rateDisp", null, 0, 100);
-        m.chars = Chars();
-        m.revSnd = Snd("revSnd");
-        m.scanSnd = Snd("scanSnd");
-        m.spark = Particle("spark");
-        m.nextBtn = Btn("nextBtn", () => sw.LoadLevel("money"), null, 500, -350, false);
-        Done();
-    }
-
     static void Money()
     {
         Begin("money");
@@ -336,36 +298,6 @@ public static class Scenes
         m.rew = Snd("rew");
         m.flowerP = Obj("flowerP", null, 0, 0, false);
         m.nextBtn = Btn("nextBtn", m.nextLevel, null, 500, -350, false);
-        Done();
-    }
-
-    static void CheckoutVeg()
-    {
-        Begin("checkout-veg");
-        var m = root.Add<checkoutVeg>();
-        var sw = GameSwitcher();
-        m.cam = Cam();
-        m.bag = Img("bag", null, 300, -100, Spr("bag")).gameObject;
-        m.tableItem = new Image[6];
-        m.bagItem = new Image[6];
-        m.barcode1 = new Text[6];
-        for (int i = 0; i < 6; i++)
-        {
-            int n = i;
-            m.tableItem[n] = Img("tableItem" + n, null, -400 + 60 * n, -100);
-            m.tableItem[n].gameObject.Drags(_ => m.bDragItem(n), _ => m.dragItem(), _ => m.dropItem());
-            m.barcode1[n] = Txt("barcode", m.tableItem[n].gameObject);
-            m.bagItem[n] = Img("bagItem" + n, m.bag, -50 + 20 * n, 10, null, false);
-        }
-        m.hand = Img("hand", null, 0, 0, Spr("hand"), false).gameObject;
-        m.chars = Chars();
-        m.revSnd = Snd("revSnd");
-        m.spark = Particle("spark");
-        m.flower1 = Particle("flower1");
-        m.flower2 = Particle("flower2");
-        m.ad = Obj("ad", null, 0, 300, false);
-        m.NextCustomerBtn = Btn("NextCustomerBtn", () => sw.LoadLevel("billing-veg"), null, 500, -250, false);
-        m.nextBtn = Btn("nextBtn", () => sw.LoadLevel("menu"), null, 500, -350, false);
         Done();
     }
 
@@ -483,19 +415,179 @@ public static class Scenes
         return layers;
     }
 
-    static void CashCake()
+
+    /// <summary>A shop's counter: the customer's list (panelProps with ticks), the basket, the
+    /// dragged copy and the four customers walking in from charPos1 to charPos2.</summary>
+    static void Counter(dynamic m, int count)
     {
-        Begin("cash-cake");
-        var m = root.Add<CashCakeManager>();
+        m.dragObj = Img("dragObj", null, 0, 0, null, false).gameObject;
+        GameObject basket = Img("basket", null, 400, -250, Spr("basket")).gameObject;
+        m.basket = basket;
+        var basketProps = new GameObject[count];
+        var panelProps = new GameObject[count];
+        GameObject panel1 = Obj("panel1", null, -400, -250);
+        for (int i = 0; i < count; i++)
+        {
+            basketProps[i] = Img("basketProp" + i, basket, -10 * count + 20 * i, 10, null, false).gameObject;
+            var prop = Img("panelProp" + i, panel1, -20 * count + 40 * i, 0).gameObject;
+            prop.Add<ItemManager>().myPart = Img("tick", prop, 10, -10, Spr("tick"), false).gameObject;
+            panelProps[i] = prop;
+        }
+        m.basketProps = basketProps;
+        m.panelProps = panelProps;
+        m.panel1 = panel1;
+        m.charPos1 = Obj("charPos1", null, -700, -100);
+        m.charPos2 = Obj("charPos2", null, -300, -100);
+        m.charPos3 = Obj("charPos3", null, 700, -100);
+        GameObject customer = Obj("customer", null, -700, -100);
+        m.customer = customer;
+        m.chars.AddRange(Chars(customer));
+    }
+
+    // ---- the sweet shop and the cleaning shop ----
+
+    static void SweetShop()
+    {
+        Begin("sweet-shop");
+        var m = root.Add<SweetCollectManager>();
+        var sw = GameSwitcher();
+        m.myCamera = Cam();
+        m.itemSprs = Sprs("sweet", 12);
+        m.btns = new GameObject[12];
+        for (int i = 0; i < 12; i++)
+        {
+            int n = i;
+            var sweet = Img("sweet" + n, null, -550 + 100 * n, 150, m.itemSprs[n]).gameObject;
+            sweet.Group();
+            m.btns[n] = sweet.Drags(null, _ => m.OnDrag(n), _ => m.HitTest());
+        }
+        Counter(m, 4);
+        m.partcle = Particle("particle");
+        m.revSnd = Snd("revSnd");
+        m.nextBtn = Btn("nextBtn", () => sw.LoadLevel("cash-sweet"), null, 500, -350, false);
+        Done();
+    }
+
+    static void CleaningShop()
+    {
+        Begin("cleaning-shop");
+        var m = root.Add<CleaningManager>();
+        var sw = GameSwitcher();
+        m.cam = Cam();
+        m.myColor = new Color(0.5f, 0.5f, 0.5f);
+        m.gColor = new Color(0, 1, 0);
+        m.itemSp = Sprs("clean", 19);
+        m.standItem = new Image[19];
+        m.dragI = Obj("dragI", null, 0, 0, false);
+        m.dragItem4 = new GameObject[19];
+        for (int i = 0; i < 19; i++)
+        {
+            int n = i;
+            float x = -450 + 100 * (n % 10), y = 250 - 100 * (n / 10);
+            m.standItem[n] = Img("standItem" + n, null, x, y, m.itemSp[n]);
+            m.standItem[n].GetComponent<RectTransform>().sizeDelta = new Vector2(60, 40 + n);
+            var item = Img("shelfItem" + n, m.dragI, x, y, m.itemSp[n]).gameObject;
+            item.Group();
+            m.dragItem4[n] = item.Drags(_ => m.bDragItem2(n), _ => m.dragItem2(), _ => m.dropItem2());
+            m.arr1.Add(0);
+            m.arr4.Add(0);
+        }
+        int[] locked = { 2, 13, 17, 12, 8, 4 };
+        m.rewardBtn = new GameObject[6];
+        for (int i = 0; i < 6; i++)
+        {
+            int n = i;
+            var spot = m.standItem[locked[n]].transform.position;
+            m.rewardBtn[n] = Btn("reward" + n, () => m.rewardAdClick(n), m.dragI, spot.x + 20, spot.y + 30);
+        }
+        m.tray = Obj("tray", null, -300, -250).Add<Animator>();
+        m.trayItem = new Image[7];
+        for (int i = 0; i < 7; i++)
+        {
+            m.trayItem[i] = Img("trayItem" + i, m.tray.gameObject, -150 + 50 * i, 0);
+            m.trayItem[i].gameObject.Drags(go => m.bDragItem(go), _ => m.dragItem(), _ => m.dropItem());
+            m.arr2.Add(0);
+        }
+        m.tray2 = Obj("tray2", null, -300, 350).Add<Animator>();
+        m.trayItem2 = new Image[6];
+        for (int i = 0; i < 6; i++)
+        {
+            m.trayItem2[i] = Img("wanted" + i, m.tray2.gameObject, -125 + 50 * i, 0);
+            m.tick.Add(Img("tick", m.trayItem2[i].gameObject, 10, -10, Spr("tick"), false).gameObject);
+            m.tick2.Add(null);
+        }
+        m.girlPosInObj = Obj("girlPosIn", null, -500, -100);
+        m.girlPosOutObj = Obj("girlPosOut", null, -800, -100);
+        m.girlChar = Img("girlChar", null, -800, -100, Spr("girl")).gameObject;
+        m.charPos1Obj = Obj("charPos1", null, -700, -100);
+        m.charPos2Obj = Obj("charPos2", null, -300, -100);
+        m.charPos3Obj = Obj("charPos3", null, 700, -100);
+        m.guestChar = Obj("guestChar", null, -700, -100);
+        m.chars.AddRange(Chars(m.guestChar));
+        m.basket = Img("basket", null, 400, -250, Spr("basket")).gameObject;
+        m.basketItem = new GameObject[6];
+        for (int i = 0; i < 6; i++) m.basketItem[i] = Img("basketItem" + i, m.basket, -50 + 20 * i, 10, null, false).gameObject;
+        m.dummy = Img("dummy", null, 400, 0).gameObject;
+        m.popup = Obj("popup", null, 0, 0, false);
+        m.adPop1 = Obj("adPop1", null, 0, 0, false);
+        Btn("playBtn", m.closeAndPlayAd, m.adPop1);
+        m.adPop2 = Obj("adPop2", null, 0, 0, false);
+        m.Spark = Particle("spark");
+        m.rewardPart = Particle("rewardPart");
+        m.revSnd = Snd("revSnd");
+        m.nextBtn = Btn("nextBtn", () => sw.LoadLevel("cash-clean"), null, 500, -350, false);
+        Done();
+    }
+
+    // ---- cash and checkout, shared by the shops (their managers have the same fields) ----
+
+    /// <summary>Six items shown one at a time, each dragged past the scanner (100 -100) to the basket.</summary>
+    static void CashSix(string name, Type manager)
+    {
+        Begin(name);
+        dynamic m = root.AddComponent(manager);
+        var sw = GameSwitcher();
+        m.cam = Cam();
+        m.scanner = Img("scanner", null, 100, -100, Spr("scanner"), false).gameObject;
+        var basketItem = new Image[6];
+        var tableItem = new Image[6];
+        var barcode1 = new Text[6];
+        var barcode2 = new Text[6];
+        for (int i = 0; i < 6; i++)
+        {
+            tableItem[i] = Img("tableItem" + i, null, -200, -100, null, false);
+            tableItem[i].gameObject.Drags(_ => m.bDragItem(), _ => m.dragItem(), _ => m.dropItem());
+            barcode1[i] = Txt("barcode", tableItem[i].gameObject);
+            basketItem[i] = Img("basketItem" + i, null, 105 + 20 * i, -100, null, false);
+            barcode2[i] = Txt("barcode", basketItem[i].gameObject);
+        }
+        m.basketItem = basketItem;
+        m.tableItem = tableItem;
+        m.barcode1 = barcode1;
+        m.barcode2 = barcode2;
+        CashParts(m, sw);
+    }
+
+    /// <summary>One item (with four layer images) dragged past the scanner (100 -100) to the basket.</summary>
+    static void CashOne(string name, Type manager)
+    {
+        Begin(name);
+        dynamic m = root.AddComponent(manager);
         var sw = GameSwitcher();
         m.cam = Cam();
         m.scanner = Img("scanner", null, 100, -100, Spr("scanner"), false).gameObject;
         var item = Img("tableItem0", null, -200, -100, null, false);
         m.tableItem = new[] { item };
         m.tItem = item.gameObject.Drags(_ => m.bDragItem(), _ => m.dragItem(), _ => m.dropItem());
-        m.cake = Layers("cake", m.tItem);
-        m.basketItem = Img("basketItem", null, 125, -100, null, false).gameObject;
-        m.cake2 = Layers("cake2_", m.basketItem);
+        m.cake = Layers("cake", item.gameObject);
+        GameObject basketItem = Img("basketItem", null, 125, -100, null, false).gameObject;
+        m.basketItem = basketItem;
+        m.cake2 = Layers("cake2_", basketItem);
+        CashParts(m, sw);
+    }
+
+    static void CashParts(dynamic m, SwitchSceneCS sw)
+    {
         m.rateDisp = Txt("rateDisp", null, 0, 100);
         m.chars = Chars();
         m.revSnd = Snd("revSnd");
@@ -505,17 +597,63 @@ public static class Scenes
         Done();
     }
 
-    static void CheckoutCake()
+    /// <summary>Six table items dragged into the bag (300 -100); the scene is left unfinished for
+    /// the caller to add to and Done.</summary>
+    static dynamic CheckoutSix(string name, Type manager, out SwitchSceneCS sw)
     {
-        Begin("checkout-cake");
-        var m = root.Add<checkoutCake>();
+        Begin(name);
+        dynamic m = root.AddComponent(manager);
+        sw = GameSwitcher();
+        GameObject bag = Img("bag", null, 300, -100, Spr("bag")).gameObject;
+        var tableItem = new Image[6];
+        var bagItem = new Image[6];
+        var barcode1 = new Text[6];
+        for (int i = 0; i < 6; i++)
+        {
+            int n = i;
+            tableItem[n] = Img("tableItem" + n, null, -400 + 60 * n, -100);
+            tableItem[n].gameObject.Drags(_ => m.bDragItem(n), _ => m.dragItem(), _ => m.dropItem());
+            barcode1[n] = Txt("barcode", tableItem[n].gameObject);
+            bagItem[n] = Img("bagItem" + n, bag, -50 + 20 * n, 10, null, false);
+        }
+        m.bag = bag;
+        m.tableItem = tableItem;
+        m.bagItem = bagItem;
+        m.barcode1 = barcode1;
+        CheckoutParts(m, sw);
+        return m;
+    }
+
+    static void CheckoutVeg()
+    {
+        SwitchSceneCS sw;
+        var m = (checkoutVeg)CheckoutSix("checkout-veg", typeof(checkoutVeg), out sw);
+        m.NextCustomerBtn = Btn("NextCustomerBtn", () => sw.LoadLevel("billing-veg"), null, 500, -250, false);
+        Done();
+    }
+
+    /// <summary>One table item with four layer images, dragged into the bag (300 -100).</summary>
+    static void CheckoutOne(string name, Type manager)
+    {
+        Begin(name);
+        dynamic m = root.AddComponent(manager);
         var sw = GameSwitcher();
+        GameObject bag = Img("bag", null, 300, -100, Spr("bag")).gameObject;
+        GameObject item = Img("tableItem0", null, -300, -100).gameObject;
+        item.Drags(_ => m.bDragItem(0), _ => m.dragItem(), _ => m.dropItem());
+        GameObject bagItem = Img("bagItem0", bag, 0, 10, null, false).gameObject;
+        m.bag = bag;
+        m.tableItem = new[] { item };
+        m.bagItem = new[] { bagItem };
+        m.cake = Layers("cake", item);
+        m.cake2 = Layers("cake2_", bagItem);
+        CheckoutParts(m, sw);
+        Done();
+    }
+
+    static void CheckoutParts(dynamic m, SwitchSceneCS sw)
+    {
         m.cam = Cam();
-        m.bag = Img("bag", null, 300, -100, Spr("bag")).gameObject;
-        m.tableItem = new[] { Img("tableItem0", null, -300, -100).gameObject.Drags(_ => m.bDragItem(0), _ => m.dragItem(), _ => m.dropItem()) };
-        m.bagItem = new[] { Img("bagItem0", m.bag, 0, 10, null, false).gameObject };
-        m.cake = Layers("cake", m.tableItem[0]);
-        m.cake2 = Layers("cake2_", m.bagItem[0]);
         m.hand = Img("hand", null, 0, 0, Spr("hand"), false).gameObject;
         m.chars = Chars();
         m.revSnd = Snd("revSnd");
@@ -524,6 +662,5 @@ public static class Scenes
         m.flower2 = Particle("flower2");
         m.ad = Obj("ad", null, 0, 300, false);
         m.nextBtn = Btn("nextBtn", () => sw.LoadLevel("menu"), null, 500, -350, false);
-        Done();
     }
 }

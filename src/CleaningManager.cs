@@ -113,6 +113,7 @@ public class CleaningManager : MonoBehaviour
         iTween.MoveTo(girlChar, girlposIn, 1);
         popup.SetActive(true);
         player = 0;
+        checkRewardItems();
     }
 
     private void OnEnable()

@@ -132,7 +132,9 @@ public class SweetCollectManager : MonoBehaviour
         basket.SetActive(false);
         panel1.SetActive(false);
         iTween.MoveTo(customer, charPos3.transform.position, 5);
-        Invoke("GotoNextCustomer", 3);
+        // The fourth customer's exit brings in no other.
+        if (levelC < 4)
+            Invoke("GotoNextCustomer", 3);
 
     }
 
@@ -147,8 +149,7 @@ public class SweetCollectManager : MonoBehaviour
         tempVariable.sweetCharNo = int.Parse(chars[rand].name);
         chars[rand].SetActive(true);
         curChar = chars[rand];
-        // Each character is removed once shown, so no character comes back; a fifth entry would
-        // fail on an empty list.
+        // Each character is removed once shown, so no character comes back; four customers enter.
         chars.RemoveAt(rand);
         customer.transform.position = charPos1.transform.position;
         iTween.MoveTo(customer, charPos2.transform.position, 2);
