@@ -98,12 +98,13 @@ public static class Program
         Input.mousePosition = go.transform.position;
         trigger.OnBeginDrag(data);
         Input.mousePosition = new Vector3(x, y, 0);
+        // As the event system does, an object that went inactive gets no more drag events.
         for (int i = 0; i < Math.Max(1, (int)Math.Round(seconds / FrameTime)); i++)
         {
-            trigger.OnDrag(data);
+            if (go.activeInHierarchy) trigger.OnDrag(data);
             Engine.RunFrame(FrameTime);
         }
-        trigger.OnEndDrag(data);
+        if (go.activeInHierarchy) trigger.OnEndDrag(data);
         Engine.RunFrame(FrameTime);
     }
 

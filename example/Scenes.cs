@@ -29,6 +29,9 @@ public static class Scenes
         Engine.scenes["cash-sweet"] = () => CashOne("cash-sweet", typeof(CashSweetManager));
         Engine.scenes["checkout-sweet"] = () => CheckoutOne("checkout-sweet", typeof(checkoutSweet));
         Engine.scenes["cleaning-shop"] = CleaningShop;
+        Engine.scenes["can"] = Can;
+        Engine.scenes["cleanup"] = Cleanup;
+        Engine.scenes["hanger"] = Hanger;
         Engine.scenes["cash-clean"] = () => CashSix("cash-clean", typeof(CashCleanManager));
         Engine.scenes["checkout-clean"] = () => { SwitchSceneCS sw; CheckoutSix("checkout-clean", typeof(checkoutClean), out sw); Done(); };
     }
@@ -536,6 +539,210 @@ public static class Scenes
         m.rewardPart = Particle("rewardPart");
         m.revSnd = Snd("revSnd");
         m.nextBtn = Btn("nextBtn", () => sw.LoadLevel("cash-clean"), null, 500, -350, false);
+        Done();
+    }
+
+    // ---- the can, the cleanup and the claw machine ----
+
+    /// <summary>The can's three patterns: each slot is named by its layer and belongs to a group;
+    /// each paint is named "colour-slot-group".</summary>
+    static readonly string[][] canSlots = { new[] { "1-0", "2-0", "3-0" }, new[] { "1-0", "2-1", "3-0" }, new[] { "1-0", "1-0", "2-0" } };
+    static readonly string[][] canPaints = { new[] { "red-0-0", "blue-1-0", "green-2-0" }, new[] { "red-0-0", "blue-0-1" }, new[] { "gold-0-0" } };
+
+    static void Can()
+    {
+        Begin("can");
+        var m = root.Add<CanManager>();
+        var sw = GameSwitcher();
+        Cam();
+        m.btnPopup = Obj("btnPopup");
+        m.patterns = new GameObject[3];
+        for (int p = 0; p < 3; p++)
+        {
+            int n = p;
+            Btn("pattern" + n, () => m.ChoosePattern(n), m.btnPopup, -200 + 200 * n, 0);
+            var step = Obj("pattern" + n + "Step", null, 0, 0, false);
+            step.Group();
+            var d = step.Add<SimpleDragManager>();
+            d.levelMode = "Can";
+            d.isDefaultStart = true;
+            d.hitValue = 30;
+            d.runObj = Img("runObj", step, 0, 0, null, false).gameObject;
+            d.runObj.Group();
+            d.hand = Img("hand", step, 0, 0, Spr("hand"), false).gameObject;
+            d.rewP = Particle("rewP");
+            d.rewP.transform.SetParent(step.transform);
+            d.revSnd = Snd("revSnd", step);
+            d.btnClickSnd = Snd("btnClickSnd", step);
+            d.dragObjsParent = Obj("paints", step, -400, 0);
+            for (int i = 0; i < canPaints[n].Length; i++)
+            {
+                var paint = Img(canPaints[n][i], d.dragObjsParent, 0, 100 - 100 * i, Spr(canPaints[n][i].Split('-')[0])).gameObject;
+                paint.Group();
+                paint.Drags(go => d.BeginDragGroup(go), _ => d.Drag(), _ => d.EndDragGroup());
+            }
+            d.EndObjParent = Obj("canSlots", step, 0, 0);
+            var groups = new[] { new System.Collections.Generic.List<GameObject>(), new System.Collections.Generic.List<GameObject>() };
+            for (int i = 0; i < canSlots[n].Length; i++)
+            {
+                string[] slot = canSlots[n][i].Split('-');
+                var go = Img(slot[0], d.EndObjParent, (i > 0 && slot[0] == "1" ? 100 : 0), -100 + 100 * (int.Parse(slot[0]) - 1), null, false).gameObject;
+                groups[int.Parse(slot[1])].Add(go);
+            }
+            d.group0EndObjs = groups[0].ToArray();
+            d.group1EndObjs = groups[1].ToArray();
+            d.OnComplete.AddListener(m.LevelFinished);
+            m.patterns[n] = step;
+        }
+        m.revSnd = Snd("revSnd");
+        m.btnClickSnd = Snd("btnClickSnd");
+        m.finishSnd = Snd("finishSnd");
+        m.floweP = Obj("floweP", null, 0, 0, false);
+        m.nextBtn = Btn("nextBtn", () => sw.LoadLevel("menu"), null, 500, -350, false);
+        Done();
+    }
+
+    static void Cleanup()
+    {
+        Begin("cleanup");
+        var m = root.Add<CleanupManager>();
+        var sw = GameSwitcher();
+        m.myCamera = Cam();
+        m.propsPanel = Obj("propsPanel", null, -300, -250);
+        m.dustpin = Img("dustpin", null, 400, -250, Spr("dustpin")).gameObject;
+        m.dustpinTxt = Txt("dustpinTxt", m.dustpin, 0, 60);
+        m.panelProps = new GameObject[8];
+        m.dustpinProps = new GameObject[8];
+        for (int i = 0; i < 8; i++)
+        {
+            var rubbish = Img("rubbish" + i, m.propsPanel, -210 + 60 * i, 0, Spr("rubbish" + i)).gameObject;
+            rubbish.Add<ItemManager>().myID = i;
+            m.panelProps[i] = rubbish.Drags(go => m.BeginDrag(go), go => m.OnDrag(go), go => m.PunInDustpin(go));
+            m.dustpinProps[i] = Img("binned" + i, m.dustpin, 0, 0, Spr("rubbish" + i), false).gameObject;
+        }
+        Func<string, int, float, float, GameObject[]> marks = (name, count, y, alpha) =>
+        {
+            var objs = new GameObject[count];
+            for (int i = 0; i < count; i++)
+            {
+                objs[i] = Img(name + i, null, -200 + 100 * i, y, Spr(name)).gameObject;
+                objs[i].Group(alpha);
+            }
+            return objs;
+        };
+        m.dusts = marks("dust", 5, 0, 1);
+        m.soils1 = marks("stain", 5, 100, 1);
+        m.drops = marks("drop", 5, 100, 0);
+        m.soils = marks("soil", 5, -100, 1);
+        m.waters = marks("water", 4, 200, 1);
+        m.isCleared = new bool[5];
+        m.panel3 = Obj("panel3", null, -550, 0, false);
+        m.objBtns = new GameObject[5];
+        m.objs = new GameObject[5];
+        m.popups = new GameObject[5];
+        m.progressBarObjSprs = new Sprite[5];
+        string[] tools = { "vacuum", "spray", "wiper", "brush", "mop" };
+        for (int i = 0; i < 5; i++)
+        {
+            int n = i;
+            m.objBtns[n] = Btn(tools[n] + "Btn", () => m.ShowObjs(n), m.panel3, 0, 200 - 100 * n);
+            m.objBtns[n].Group(1, false, false);
+            m.objs[n] = Img(tools[n], null, -450, 200 - 100 * n, Spr(tools[n]), false).gameObject;
+            m.objs[n].Add<ItemManager>().myID = n;
+            m.objs[n].Drags(null, go => m.OnDragObj(go), null);
+            m.popups[n] = Obj("popup" + n, null, 0, 300, false);
+            m.progressBarObjSprs[n] = Spr(tools[n] + "Icon");
+        }
+        m.progressBar = Obj("progressBar", null, 0, 350, false);
+        m.progressBar1 = Img("bar", m.progressBar).gameObject;
+        m.progressBarObj = Img("barIcon", m.progressBar, -100, 0).gameObject;
+        m.truck = Obj("truck", null, -400, -250, false);
+        m.mainGirl = Img("mainGirl", null, -500, -100, Spr("girl"), false).gameObject;
+        m.rack = Img("rack", null, 300, 100, Spr("rack")).gameObject;
+        m.boxes = new GameObject[7];
+        m.dragBoxes = new GameObject[7];
+        for (int i = 0; i < 7; i++)
+        {
+            m.boxes[i] = Img("shelfBox" + i, m.rack, -90 + 30 * i, 0, Spr("box"), false).gameObject;
+            var box = Img("box" + i, m.truck, -90 + 30 * i, 0, Spr("box")).gameObject;
+            box.Add<ItemManager>().myID = i;
+            box.Group(1, i == 0, i == 0);
+            m.dragBoxes[i] = box.Drags(go => m.BeginDrag(go), go => m.OnDrag(go), go => m.EndDrag(go));
+        }
+        m.revSnd = Snd("revSnd");
+        m.wipe = Snd("wipeSnd");
+        m.vaccum = Snd("vacuumSnd");
+        m.spray = Snd("spraySnd");
+        m.rub = Snd("rubSnd");
+        m.partcle = Particle("particle");
+        m.flower1 = Particle("flower1");
+        m.flower2 = Particle("flower2");
+        m.dustPart = Particle("dustPart");
+        m.dustPart2 = Particle("dustPart2");
+        m.sprayPart = Particle("sprayPart");
+        m.machinePart = Particle("machinePart");
+        m.ad = Obj("ad", null, 0, 300, false);
+        m.nextBtn = Btn("nextBtn", () => sw.LoadLevel("menu"), null, 500, -350, false);
+        Done();
+    }
+
+    /// <summary>The claw machine, in world units: the claw moves 2 a second, catches within 0.8 and
+    /// the trolley takes a doll within 1.</summary>
+    static void Hanger()
+    {
+        Begin("hanger");
+        var m = root.Add<HangerManager>();
+        var sw = GameSwitcher();
+        m.myCamera = Cam();
+        m.settingsMngr = sw.GetComponent<SettingsManager>();
+        m.sprs = new[] { Spr("clawOpen"), Spr("clawClosed"), Spr("greenUp"), Spr("greenDown") };
+        m.hanger = Obj("claw", null, 0, 3);
+        m.hangerParts = new[] { Img("clawHead", m.hanger, 0, 0, m.sprs[0]).gameObject, Img("caught", m.hanger, 0, -0.5f, null, false).gameObject, Obj("clawTip", m.hanger, 0, -0.5f, false) };
+        m.leftPos = Obj("leftPos", null, -4, 3).transform;
+        m.leftPos1 = Obj("leftPos1", null, -2.5f, 3).transform;
+        m.leftPos2 = Obj("leftPos2", null, -3, 3).transform;
+        m.rightPos = Obj("rightPos", null, 4, 3).transform;
+        m.downPos = Obj("downPos", null, 0, -1).transform;
+        m.downPos1 = Obj("downPos1", null, -3.5f, -2.5f).transform;
+        m.finalStartPos = Obj("finalStartPos", null, -3.5f, -2.5f).transform;
+        m.finalEndPos = Obj("finalEndPos", null, -3.5f, -3.5f).transform;
+        m.maxCount = 6;
+        m.dollSprs = Sprs("doll", 6, 0.5f, 0.5f);
+        m.dolls = new GameObject[10];
+        for (int i = 0; i < 10; i++)
+        {
+            m.dolls[i] = Img("doll" + i, null, -2 + 0.65f * i, -1.5f).gameObject;
+            m.dolls[i].Add<ItemManager>();
+        }
+        m.dollsInput = new GameObject[6];
+        for (int i = 0; i < 6; i++)
+        {
+            m.dollsInput[i] = Img("wanted" + i, null, -2.5f + i, 4).gameObject;
+            m.dollsInput[i].Add<ItemManager>().myPart = Img("tick", m.dollsInput[i], 0.2f, -0.2f, Spr("tick"), false).gameObject;
+        }
+        var slider = Obj("slider", null, 0, -4.5f);
+        slider.Group();
+        var value = slider.Add<Slider>();
+        slider.Drags(null, go => { value.value = Input.mousePosition.x - go.transform.position.x; m.SliderControl(value); }, _ => m.ResetSlider(value));
+        m.slider = slider;
+        m.btns = new[] { Img("lever", slider, 0, 0.3f).gameObject, Btn("greenBtn", m.GreenBtnControl, null, 2, -4.5f), Btn("gear", m.GearControl, null, -3.5f, -1.5f) };
+        m.btns[0].Group();
+        m.btns[1].Group();
+        m.btns[2].Group(1, false, false);
+        m.finalDoll = Img("finalDoll", null, 0, 0, null, false).gameObject;
+        m.opDoll = Img("opDoll", null, -3.5f, -3.5f).gameObject;
+        m.opDoll.Group(0, false, false);
+        m.opDoll.Drags(_ => m.BeginDrag(), _ => m.Drag(), _ => m.EndDrag());
+        m.runObj = Img("runObj", null, 0, 0, null, false).gameObject;
+        m.trolly = Img("trolly", null, 3.5f, -3.5f, Spr("trolly")).gameObject;
+        m.trollyItems = new GameObject[6];
+        for (int i = 0; i < 6; i++) m.trollyItems[i] = Img("trollyItem" + i, m.trolly, -0.5f + 0.2f * i, 0.2f, null, false).gameObject;
+        m.hand = Img("hand", null, 0, 0, Spr("hand"), false).gameObject;
+        m.revP = Particle("revP");
+        m.greenBtnSnd = Snd("greenBtnSnd");
+        m.RevSnd = Snd("revSnd");
+        m.floweP = Obj("floweP", null, 0, 0, false);
+        m.nextBtn = Btn("nextBtn", () => sw.LoadLevel("menu"), null, 4.5f, -4.5f, false);
         Done();
     }
 
