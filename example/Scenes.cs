@@ -32,6 +32,10 @@ public static class Scenes
         Engine.scenes["can"] = Can;
         Engine.scenes["cleanup"] = Cleanup;
         Engine.scenes["hanger"] = Hanger;
+        Engine.scenes["bathroom"] = Bathroom;
+        Engine.scenes["belt"] = Belt;
+        Engine.scenes["shelf"] = Shelf;
+        Engine.scenes["shelf-six"] = ShelfSix;
         Engine.scenes["cash-clean"] = () => CashSix("cash-clean", typeof(CashCleanManager));
         Engine.scenes["checkout-clean"] = () => { SwitchSceneCS sw; CheckoutSix("checkout-clean", typeof(checkoutClean), out sw); Done(); };
     }
@@ -743,6 +747,157 @@ public static class Scenes
         m.RevSnd = Snd("revSnd");
         m.floweP = Obj("floweP", null, 0, 0, false);
         m.nextBtn = Btn("nextBtn", () => sw.LoadLevel("menu"), null, 4.5f, -4.5f, false);
+        Done();
+    }
+
+    // ---- grooming, the belt and the shelves ----
+
+    static readonly string[] groomTools = { "brush", "shower", "shampoo", "soap", "conditioner", "towel", "dryer" };
+
+    static void Bathroom()
+    {
+        Begin("bathroom");
+        var m = root.Add<BathroomManager>();
+        Switcher();
+        m.myCamera = Cam().gameObject;
+        m.horseClrs = Sprs("horse", 4);
+        m.panel1 = Obj("panel1", null, 0, -300);
+        m.panel1AC = m.panel1.Add<Animator>();
+        for (int i = 0; i < 4; i++)
+        {
+            int n = i;
+            Btn("horse" + n, () => m.ChooseHorse(n), m.panel1, -150 + 100 * n, 0);
+        }
+        m.horse = Obj("horse", null, 100, 0, false);
+        m.horseBody = Img("horseBody", m.horse);
+        m.eyeAC = Obj("eye", m.horse, 30, 60).Add<Animator>();
+        m.objsDest = new GameObject[7];
+        string[] layers = { "mud", "dust", "stains", "shampooFoam", "soapFoam", "conditionerFoam", "water" };
+        for (int i = 0; i < 7; i++)
+        {
+            m.objsDest[i] = Img(layers[i], m.horse, 0, 0, Spr(layers[i]), i < 3).gameObject;
+            m.objsDest[i].Group(i < 3 ? 1 : 0);
+        }
+        m.panel2 = Obj("panel2", null, -500, 0, false);
+        m.tempClr = new Color32(128, 128, 128, 255);
+        m.objsBtn = new GameObject[7];
+        m.objs = new GameObject[7];
+        for (int i = 0; i < 7; i++)
+        {
+            int n = i;
+            m.objsBtn[n] = Btn(groomTools[n] + "Btn", () => m.ShowObjs(n), m.panel2, 0, 300 - 100 * n);
+            m.objs[n] = Img(groomTools[n], null, -400, 300 - 100 * n, Spr(groomTools[n]), false).gameObject;
+            m.objs[n].Drags(null, go => m.OnDrag(go), null);
+        }
+        m.progressBar = Obj("progressBar", null, 0, 350, false);
+        m.progressBar1 = Img("bar", m.progressBar).gameObject;
+        m.resetBtn = Btn("resetBtn", () => m.LoadScene("bathroom"), null, 500, 350, false);
+        m.homeBtn = Btn("homeBtn", () => m.LoadScene("menu"), null, 400, 350, false);
+        m.menuBtn = Btn("menuBtn", () => m.LoadScene("menu"), null, 300, 350, false);
+        Done();
+    }
+
+    /// <summary>The belt, in world units: items come down from startPos at speed 2 a second and are
+    /// dropped on a bag within 1.</summary>
+    static void Belt()
+    {
+        Begin("belt");
+        var m = root.Add<BeltManager>();
+        var sw = GameSwitcher();
+        m.myCamera = Cam();
+        m.settingsMngr = sw.GetComponent<SettingsManager>();
+        m.speed = 2;
+        m.maxCount = 10;
+        m.objSprs = Sprs("toy", 8, 0.5f, 0.5f);
+        m.panel1 = Obj("panel1");
+        Btn("startBtn", m.StartUp, m.panel1);
+        m.startPos = Obj("startPos", null, 0, 5).transform;
+        m.endPos = Obj("endPos", null, 0, -5).transform;
+        m.parent = Obj("beltItems").transform;
+        var item = GameObject.CreatePrefab("item");
+        var im = item.Add<ItemManager>();
+        im.Iam = item;
+        im.myImg = item.Add<Image>();
+        im.myCanvasGroup = item.Group();
+        var move = item.Add<MoveManager>();
+        move.beltMngr = m;
+        move.endPos = m.endPos;
+        im.myMoveMngr = move;
+        item.Drags(go => m.BeginDrag(go.GetComponent<ItemManager>()), _ => m.Drag(), _ => { m.EndDrag(); m.EndDragDummy(); });
+        m.ruObjMngr = im;
+        var dummy = Img("dummy", null, 0, 0, null, false).gameObject;
+        m.dummyObjMngr = dummy.Add<ItemManager>();
+        m.dummyObjMngr.Iam = dummy;
+        m.bagMngrs = new ItemManager[4];
+        m.bagStickers = new GameObject[4];
+        for (int i = 0; i < 4; i++)
+        {
+            var bag = Img("bag" + i, null, i < 2 ? -3 : 3, i % 2 == 0 ? 2 : -2, Spr("bag")).gameObject;
+            bag.transform.localScale = new Vector3(0.7f, 0.7f, 0.7f);
+            m.bagStickers[i] = Img("sticker" + i, bag).gameObject;
+            m.bagMngrs[i] = bag.Add<ItemManager>();
+            m.bagMngrs[i].Iam = bag;
+            m.bagMngrs[i].myPart = m.bagStickers[i];
+        }
+        m.progressbar = Obj("progressbar", null, 0, 6);
+        m.bar = Img("bar", m.progressbar).gameObject;
+        m.bar.transform.localScale = new Vector3(0, 1, 1);
+        m.countTxt = Txt("countTxt", null, 4, 6);
+        m.rewardP = Particle("rewardP").gameObject;
+        m.rev = Snd("rev");
+        m.hand = Img("hand", null, 0, 0, Spr("hand"), false).gameObject;
+        m.floweP = Obj("floweP", null, 0, 0, false);
+        m.nextBtn = Btn("nextBtn", () => sw.LoadLevel("menu"), null, 4.5f, -4.5f, false);
+        Done();
+    }
+
+    static void Shelf()
+    {
+        Begin("shelf");
+        var m = root.Add<ItemDragManager>();
+        var sw = GameSwitcher();
+        m.myCamera = Cam();
+        m.panel = Obj("panel", null, 0, -300, false);
+        m.panel.Add<Animator>();
+        m.destObjs = new GameObject[6];
+        m.dragObjs = new GameObject[6];
+        var items = new GameObject[6][];
+        for (int g = 0; g < 6; g++)
+        {
+            m.destObjs[g] = Img("shelf" + g, null, -250 + 100 * g, 200, Spr("shelf")).gameObject;
+            items[g] = new GameObject[6];
+            for (int k = 0; k < 6; k++) items[g][k] = Img("shelf" + g + "_" + k, m.destObjs[g], -40 + 16 * k, 0, Spr("goods" + g + "_" + k), false).gameObject;
+            var product = Img("product" + g, m.panel, -250 + 100 * g, 0).gameObject;
+            product.Add<ItemManager>().myGroup = g;
+            m.dragObjs[g] = product.Drags(_ => m.BeginDrag(), go => m.OnDrag(go), go => m.HitTest(go));
+        }
+        m.items0 = items[0]; m.items1 = items[1]; m.items2 = items[2]; m.items3 = items[3]; m.items4 = items[4]; m.items5 = items[5];
+        m.hand = Img("hand", null, 0, 0, Spr("hand"), false).gameObject;
+        m.partcle = Particle("particle");
+        m.revSnd = Snd("revSnd");
+        m.nextBtn = Btn("nextBtn", () => sw.LoadLevel("menu"), null, 500, -350, false);
+        Done();
+    }
+
+    static void ShelfSix()
+    {
+        Begin("shelf-six");
+        var m = root.Add<ItemDragManager1>();
+        GameSwitcher();
+        m.myCamera = Cam();
+        m.destObjs = new GameObject[6];
+        m.dragObjs = new GameObject[6];
+        for (int g = 0; g < 6; g++)
+        {
+            var place = Img("place" + g, null, -250 + 100 * g, 200, Spr("goods" + g));
+            place.color = new Color(0.5f, 0.5f, 0.5f);
+            place.gameObject.Add<ItemManager>().myGroup = g;
+            m.destObjs[g] = place.gameObject;
+            var product = Img("product" + g, null, 250 - 100 * g, -200).gameObject;
+            product.Add<ItemManager>();
+            m.dragObjs[g] = product.Drags(null, go => m.OnDrag(go), go => m.HitTest(go));
+        }
+        m.partcle = Particle("particle");
         Done();
     }
 

@@ -165,9 +165,8 @@ public class BeltManager : MonoBehaviour {
         iTween.ScaleTo(bagMgr.Iam, iTween.Hash("scale", new Vector3(0.1f, 0.1f, 0.1f), "time", 0.5f, "easetype", iTween.EaseType.easeInBack));
         iTween.ScaleTo(bagMgr.Iam, iTween.Hash("scale", new Vector3(0.7f, 0.7f, 0.7f), "delay", 0.5f, "time", 0.6f, "easetype", iTween.EaseType.easeOutBack));
         int objID = Random.Range(0, objSprs.Length);
-        // bagID is picked on its own, so the curBags entry overwritten can belong to a different
-        // bag than bagMgr.
-        int bagID = Random.Range(0, bagMngrs.Length);
+        // The changed bag's own entry in curBags takes the new id.
+        int bagID = System.Array.IndexOf(bagMngrs, bagMgr);
         CommonManager.SetSprite(bagMgr.myPart, objSprs[objID], 50);
         bagMgr.myID = objID;
         curBags[bagID] = objID;
