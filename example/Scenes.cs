@@ -36,6 +36,7 @@ public static class Scenes
         Engine.scenes["belt"] = Belt;
         Engine.scenes["shelf"] = Shelf;
         Engine.scenes["shelf-six"] = ShelfSix;
+        Engine.scenes["steps"] = Steps;
         Engine.scenes["cash-clean"] = () => CashSix("cash-clean", typeof(CashCleanManager));
         Engine.scenes["checkout-clean"] = () => { SwitchSceneCS sw; CheckoutSix("checkout-clean", typeof(checkoutClean), out sw); Done(); };
     }
@@ -898,6 +899,84 @@ public static class Scenes
             m.dragObjs[g] = product.Drags(null, go => m.OnDrag(go), go => m.HitTest(go));
         }
         m.partcle = Particle("particle");
+        Done();
+    }
+
+    // ---- SimpleDragManager's other kinds of drag step, side by side ----
+
+    /// <summary>A drag step at x: its manager with hand, runObj, particle and sounds, started by
+    /// itself, and a parent for its items; done (when named) is shown by OnComplete.</summary>
+    static SimpleDragManager Step(string name, float x, string done, out GameObject items)
+    {
+        var step = Obj(name, null, x, 0);
+        step.Group();
+        var d = step.Add<SimpleDragManager>();
+        d.isDefaultStart = true;
+        d.hitValue = 30;
+        d.hand = Img("hand", step, 0, 0, Spr("hand"), false).gameObject;
+        d.runObj = Img("runObj", step, 0, 0, null, false).gameObject;
+        d.rewP = Obj("rewP", step).Add<ParticleSystem>();
+        d.revSnd = Snd("revSnd", step);
+        d.btnClickSnd = Snd("btnClickSnd", step);
+        items = Obj(name + "Items", step, 0, -200);
+        d.dragObjsParent = items;
+        if (done != null)
+        {
+            var doneObj = Obj(done, null, x, 300, false);
+            d.OnComplete.AddListener(() => doneObj.SetActive(true));
+        }
+        return d;
+    }
+
+    static GameObject Item(string name, GameObject parent, float x, float y = 0)
+    {
+        var item = Img(name, parent, x, y, Spr(name)).gameObject;
+        item.Group();
+        return item;
+    }
+
+    static void Steps()
+    {
+        Begin("steps");
+        GameSwitcher();
+        Cam();
+        GameObject items;
+
+        var slots = Step("slots", -500, "slotsDone", out items);
+        slots.trayL = Obj("trayL", slots.gameObject, -60, -200);
+        slots.trayR = Obj("trayR", slots.gameObject, 60, -200);
+        slots.trayL.Group();
+        slots.trayR.Group();
+        slots.endObjs = new GameObject[3];
+        for (int i = 0; i < 3; i++)
+        {
+            Item(i.ToString(), items, -50 + 50 * i).Drags(go => slots.BeginDrag(go), _ => slots.Drag(), _ => slots.EndDrag());
+            slots.endObjs[i] = Img("slot" + i, slots.gameObject, -50 + 50 * i, 100, null, false).gameObject;
+        }
+
+        var model = Step("model", -250, null, out items);
+        model.model = Img("figure", model.gameObject, 0, 100, Spr("figure")).gameObject;
+        model.endObjs = new GameObject[5];
+        for (int i = 0; i < 5; i++) model.endObjs[i] = Img("modelPart" + i, model.model, 0, 40 - 20 * i, null, false).gameObject;
+        for (int i = 3; i < 5; i++)
+            Item(i.ToString(), items, -75 + 50 * i).Drags(go => model.BeginDrag(go), _ => model.Drag(), _ => model.EndDragModel());
+
+        var feed = Step("feed", 0, "feedDone", out items);
+        feed.mouth = Img("mouth", feed.gameObject, 0, 100, Spr("mouth")).gameObject;
+        feed.animFood = Img("animFood", feed.gameObject, 0, 100, null, false).gameObject;
+        feed.curFoodId = 11;
+        string[] foods = { "10", "11", "11" };
+        for (int i = 0; i < 3; i++)
+            Item(foods[i], items, -50 + 50 * i).Drags(go => feed.BeginDrag(go), _ => feed.Drag(), _ => feed.EndDragFeed());
+
+        var place = Step("place", 250, "placeDone", out items);
+        place.model = Img("room", place.gameObject, 0, 100, Spr("room")).gameObject;
+        place.dragObjsEndparent = Obj("placed", place.gameObject);
+        Item("sofa", items, 0).Drags(go => place.BeginDragObj(go), _ => place.DragObj(), _ => place.EndDragModelObj());
+
+        var dress = Step("dress", 500, null, out items);
+        foreach (var (name, x) in new[] { ("hat", -30f), ("scarf", 30f) })
+            Item(name, items, x).Drags(go => dress.BeginDragRunObj(go), _ => dress.DragRunObj(), _ => dress.EndDragDress());
         Done();
     }
 

@@ -42,19 +42,22 @@ namespace UnityEngine
         public void Emit(int count) { isPlaying = true; }
     }
 
+    /// <summary>Keeps the state played and when it started; every clip is taken as one second long.</summary>
     public class Animator : Behaviour
     {
         string state = "";
+        double started;
         public string lastTrigger { get; private set; }
-        public void Play(string stateName) { state = stateName; }
+        public void Play(string stateName) { state = stateName; started = Engine.now; }
         public void SetTrigger(string name) { lastTrigger = name; }
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(state); }
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(state, (float)(Engine.now - started)); }
     }
 
     public struct AnimatorStateInfo
     {
         readonly string state;
-        internal AnimatorStateInfo(string state) { this.state = state; }
+        internal AnimatorStateInfo(string state, float normalizedTime) { this.state = state; this.normalizedTime = normalizedTime; }
+        public float normalizedTime { get; }
         public bool IsName(string name) { return state == name; }
     }
 }
