@@ -36,10 +36,9 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
-        public void Emit(int count) { isPlaying = true; }
+        public void Play() { }
+        public void Stop() { }
+        public void Emit(int count) { }
     }
 
     /// <summary>Keeps the state played and when it started; every clip is taken as one second long.</summary>

@@ -100,8 +100,6 @@ namespace UnityEngine
         {
             Engine.kept.Add(GameObjectOf(target).transform.root.gameObject);
         }
-
-        internal object CloneMembers() { return MemberwiseClone(); }
     }
 
     public sealed class GameObject : Object
@@ -218,8 +216,6 @@ namespace UnityEngine
         {
             Engine.invokes.Add(new Engine.Pending { owner = this, method = methodName, due = Time.time + time });
         }
-
-        public void CancelInvoke() { Engine.invokes.RemoveAll(i => i.owner == (object)this); }
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
