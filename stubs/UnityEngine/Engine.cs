@@ -148,14 +148,20 @@ namespace UnityEngine
             kept.Remove(g);
         }
 
+        static readonly Dictionary<(Type, string, bool), MethodInfo> methods = new Dictionary<(Type, string, bool), MethodInfo>();
+
         /// <summary>Calls a method by name, private ones too, with or without its one argument.</summary>
         internal static bool Call(MonoBehaviour target, string method, object arg)
         {
-            MethodInfo m = null;
-            for (var t = target.GetType(); m == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)
-                m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                    .Where(x => x.Name == method && x.GetParameters().Length <= 1)
-                    .OrderBy(x => x.GetParameters().Length == (arg == null ? 0 : 1) ? 0 : 1).FirstOrDefault();
+            var key = (target.GetType(), method, arg != null);
+            if (!methods.TryGetValue(key, out var m))
+            {
+                for (var t = target.GetType(); m == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+                    m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+                        .Where(x => x.Name == method && x.GetParameters().Length <= 1)
+                        .OrderBy(x => x.GetParameters().Length == (arg == null ? 0 : 1) ? 0 : 1).FirstOrDefault();
+                methods[key] = m;
+            }
             if (m == null) return false;
             object result;
             try { result = m.Invoke(target, m.GetParameters().Length == 0 ? null : new[] { arg }); }
