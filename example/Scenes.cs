@@ -84,6 +84,9 @@ public static class Scenes
         return go;
     }
 
+    /// <summary>The scene's next button, hidden until the game shows it.</summary>
+    static GameObject NextBtn(Action onClick, float x = 500, float y = -350) { return Btn("nextBtn", onClick, null, x, y, false); }
+
     /// <summary>Wires the pointer's begin-drag, drag and end-drag on the object; each gets the object.</summary>
     static GameObject Drags(this GameObject go, Action<GameObject> begin, Action<GameObject> drag, Action<GameObject> end)
     {
@@ -220,7 +223,7 @@ public static class Scenes
         m.partcle = Particle("particle");
         m.rewardPart = Particle("rewardPart");
         m.revSnd = Snd("revSnd");
-        m.nextBtn = Btn("nextBtn", () => sw.LoadLevel("billing-veg"), null, 500, -350, false);
+        m.nextBtn = NextBtn(() => sw.LoadLevel("billing-veg"));
         Done();
     }
 
@@ -275,7 +278,7 @@ public static class Scenes
         m.RevSnd = Snd("revSnd");
         m.btnClickSnd = Snd("btnClickSnd");
         m.spark = Particle("spark");
-        m.nextBtn = Btn("nextBtn", () => sw.LoadLevel("cash-veg"), null, 500, -350, false).transform;
+        m.nextBtn = NextBtn(() => sw.LoadLevel("cash-veg")).transform;
         Done();
     }
 
@@ -305,7 +308,7 @@ public static class Scenes
         m.partcle = Particle("particle");
         m.rew = Snd("rew");
         m.flowerP = Obj("flowerP", null, 0, 0, false);
-        m.nextBtn = Btn("nextBtn", m.nextLevel, null, 500, -350, false);
+        m.nextBtn = NextBtn(m.nextLevel);
         Done();
     }
 
@@ -375,7 +378,7 @@ public static class Scenes
         Btn("playBtn", m.closeAndPlayAd, m.adPop1);
         m.adPop2 = Obj("adPop2", null, 0, 0, false);
         m.doneBtn = Btn("doneBtn", m.FromDone, null, 500, 300, false);
-        m.nextBtn = Btn("nextBtn", () => sw.LoadLevel(next), null, 500, -350, false);
+        m.nextBtn = NextBtn(() => sw.LoadLevel(next));
         m.ad = Obj("ad", null, 0, 300, false);
         m.partcle = Particle("particle");
         m.flower1 = Particle("flower1");
@@ -472,7 +475,7 @@ public static class Scenes
         Counter(m, 4);
         m.partcle = Particle("particle");
         m.revSnd = Snd("revSnd");
-        m.nextBtn = Btn("nextBtn", () => sw.LoadLevel("cash-sweet"), null, 500, -350, false);
+        m.nextBtn = NextBtn(() => sw.LoadLevel("cash-sweet"));
         Done();
     }
 
@@ -543,7 +546,7 @@ public static class Scenes
         m.Spark = Particle("spark");
         m.rewardPart = Particle("rewardPart");
         m.revSnd = Snd("revSnd");
-        m.nextBtn = Btn("nextBtn", () => sw.LoadLevel("cash-clean"), null, 500, -350, false);
+        m.nextBtn = NextBtn(() => sw.LoadLevel("cash-clean"));
         Done();
     }
 
@@ -603,7 +606,7 @@ public static class Scenes
         m.btnClickSnd = Snd("btnClickSnd");
         m.finishSnd = Snd("finishSnd");
         m.floweP = Obj("floweP", null, 0, 0, false);
-        m.nextBtn = Btn("nextBtn", () => sw.LoadLevel("menu"), null, 500, -350, false);
+        m.nextBtn = NextBtn(() => sw.LoadLevel("menu"));
         Done();
     }
 
@@ -687,7 +690,7 @@ public static class Scenes
         m.sprayPart = Particle("sprayPart");
         m.machinePart = Particle("machinePart");
         m.ad = Obj("ad", null, 0, 300, false);
-        m.nextBtn = Btn("nextBtn", () => sw.LoadLevel("menu"), null, 500, -350, false);
+        m.nextBtn = NextBtn(() => sw.LoadLevel("menu"));
         Done();
     }
 
@@ -747,7 +750,7 @@ public static class Scenes
         m.greenBtnSnd = Snd("greenBtnSnd");
         m.RevSnd = Snd("revSnd");
         m.floweP = Obj("floweP", null, 0, 0, false);
-        m.nextBtn = Btn("nextBtn", () => sw.LoadLevel("menu"), null, 4.5f, -4.5f, false);
+        m.nextBtn = NextBtn(() => sw.LoadLevel("menu"), 4.5f, -4.5f);
         Done();
     }
 
@@ -848,7 +851,7 @@ public static class Scenes
         m.rev = Snd("rev");
         m.hand = Img("hand", null, 0, 0, Spr("hand"), false).gameObject;
         m.floweP = Obj("floweP", null, 0, 0, false);
-        m.nextBtn = Btn("nextBtn", () => sw.LoadLevel("menu"), null, 4.5f, -4.5f, false);
+        m.nextBtn = NextBtn(() => sw.LoadLevel("menu"), 4.5f, -4.5f);
         Done();
     }
 
@@ -876,7 +879,7 @@ public static class Scenes
         m.hand = Img("hand", null, 0, 0, Spr("hand"), false).gameObject;
         m.partcle = Particle("particle");
         m.revSnd = Snd("revSnd");
-        m.nextBtn = Btn("nextBtn", () => sw.LoadLevel("menu"), null, 500, -350, false);
+        m.nextBtn = NextBtn(() => sw.LoadLevel("menu"));
         Done();
     }
 
@@ -1034,7 +1037,7 @@ public static class Scenes
         m.revSnd = Snd("revSnd");
         m.scanSnd = Snd("scanSnd");
         m.spark = Particle("spark");
-        m.nextBtn = Btn("nextBtn", () => sw.LoadLevel("money"), null, 500, -350, false);
+        m.nextBtn = NextBtn(() => sw.LoadLevel("money"));
         Done();
     }
 
@@ -1102,6 +1105,6 @@ public static class Scenes
         m.flower1 = Particle("flower1");
         m.flower2 = Particle("flower2");
         m.ad = Obj("ad", null, 0, 300, false);
-        m.nextBtn = Btn("nextBtn", () => sw.LoadLevel("menu"), null, 500, -350, false);
+        m.nextBtn = NextBtn(() => sw.LoadLevel("menu"));
     }
 }

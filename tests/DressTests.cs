@@ -125,14 +125,9 @@ public class DressTests
         Assert.Null(Play.Find("basketItem"));
         Play.Do("drag tableItem0 100 -100", "wait 0.6");
         Assert.NotNull(Play.Find("basketItem"));
-        int price = int.Parse(Play.Get<Text>("rateDisp").text);
-        Assert.InRange(price, 10, 49);
-        Assert.Equal(price, PlayerPrefs.GetInt("Money"));
-        Assert.Equal("Cake", tempVariable.moneyMode);
+        Assert.InRange(VegTests.ScannedPrice("Cake"), 10, 49);
 
-        Play.Do("click nextBtn", "wait 0.5");
-        VegTests.PayCoins();
-        Play.Do("click nextBtn", "wait 0.1");
+        VegTests.Pay();
         Assert.Equal("checkout-cake", Scene);
         Play.Do("drag tableItem0 0 0");
         Assert.Null(Play.Find("nextBtn"));

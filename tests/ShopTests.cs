@@ -66,13 +66,8 @@ public class ShopTests
         Play.Start();
         Sweets();
         Play.Do("click nextBtn", "wait 1.5", "drag tableItem0 100 -100", "wait 0.6");
-        int price = int.Parse(Play.Get<Text>("rateDisp").text);
-        Assert.InRange(price, 2, 14);
-        Assert.Equal(price, PlayerPrefs.GetInt("Money"));
-        Assert.Equal("Sweet", tempVariable.moneyMode);
-        Play.Do("click nextBtn", "wait 0.5");
-        VegTests.PayCoins();
-        Play.Do("click nextBtn", "wait 0.1");
+        Assert.InRange(VegTests.ScannedPrice("Sweet"), 2, 14);
+        VegTests.Pay();
         Assert.Equal("checkout-sweet", Scene);
         Assert.Equal(tempVariable.sweetSp[3].name, Play.Get<Image>("cake3").sprite.name);
         Play.Do("drag tableItem0 300 -100");
@@ -172,11 +167,8 @@ public class ShopTests
             totals[i] = int.Parse(Play.Get<Text>("rateDisp").text);
             Assert.InRange(totals[i] - (i == 0 ? 0 : totals[i - 1]), 5, 19);
         }
-        Assert.Equal(totals[5], PlayerPrefs.GetInt("Money"));
-        Assert.Equal("Clean", tempVariable.moneyMode);
-        Play.Do("click nextBtn", "wait 0.5");
-        VegTests.PayCoins();
-        Play.Do("click nextBtn", "wait 0.1");
+        Assert.Equal(totals[5], VegTests.ScannedPrice("Clean"));
+        VegTests.Pay();
         Assert.Equal("checkout-clean", Scene);
         for (int i = 0; i < 6; i++)
         {

@@ -30,15 +30,20 @@ public class VegTests
         Play.Do("click nextBtn", "wait 0.5");
     }
 
-    /// <summary>The six items of billing-veg weighed, labelled, stickered and bagged.</summary>
+    /// <summary>The vegetable on the scale: its packed sprite's number, the name of its label button.</summary>
+    static string OnScale() { return Play.Get<Image>("machineItem").sprite.name.Substring("packed".Length); }
+
+    /// <summary>The next item weighed, labelled, stickered and bagged.</summary>
+    static void BillItem()
+    {
+        Play.Do("wait 2");
+        Play.Do("click " + OnScale(), "drag maskBar 0 0", "drag machineItem 300 -200");
+    }
+
+    /// <summary>The six items of billing-veg billed.</summary>
     public static void Bill()
     {
-        for (int i = 0; i < 6; i++)
-        {
-            Play.Do("wait 2");
-            string id = Play.Get<Image>("machineItem").sprite.name.Substring("packed".Length);
-            Play.Do("click " + id, "drag maskBar 0 0", "drag machineItem 300 -200");
-        }
+        for (int i = 0; i < 6; i++) BillItem();
         Play.Do("wait 1.5");
     }
 
@@ -50,12 +55,28 @@ public class VegTests
 
     public static void PayCoins()
     {
-        var slots = new System.Collections.Generic.Dictionary<string, GameObject>();
         foreach (var coin in Engine.AllObjects().Where(g => g.activeInHierarchy && g.GetComponent<ItemManager>() != null && g.transform.parent.name == "coins").ToList())
         {
             var slot = Play.Find("slot" + coin.name).transform.position;
             Play.Do("drag " + coin.name + " " + slot.x + " " + slot.y);
         }
+    }
+
+    /// <summary>From a cash scene whose nextBtn shows: on to money, every coin paid, on to the checkout.</summary>
+    public static void Pay()
+    {
+        Play.Do("click nextBtn", "wait 0.5");
+        PayCoins();
+        Play.Do("click nextBtn", "wait 0.1");
+    }
+
+    /// <summary>The price a cash scene scanned for its one item, checked to be saved as Money for that mode.</summary>
+    public static int ScannedPrice(string mode)
+    {
+        int price = int.Parse(Play.Get<Text>("rateDisp").text);
+        Assert.Equal(price, PlayerPrefs.GetInt("Money"));
+        Assert.Equal(mode, tempVariable.moneyMode);
+        return price;
     }
 
     public static void Bag()
@@ -150,7 +171,7 @@ public class VegTests
         PickAll();
         Play.Do("wait 2");
         Assert.NotEqual("", Play.Get<Text>("machineDisp").text);
-        string id = Play.Get<Image>("machineItem").sprite.name.Substring("packed".Length);
+        string id = OnScale();
         string wrong = Enumerable.Range(0, 6).Select(i => Play.Get<BillingVegManager>("billing-veg").buttons[i].name).First(n => n != id);
         Play.Do("click " + wrong);
         Assert.Null(Play.Find("printBar"));
@@ -167,12 +188,7 @@ public class VegTests
         Assert.NotNull(Play.Find("bagItem0"));
         Assert.Equal(tempVariable.vegWeight[0], Play.Find("bagItem0").transform.GetChild(0).GetComponent<Text>().text);
 
-        for (int i = 1; i < 6; i++)
-        {
-            Play.Do("wait 2");
-            id = Play.Get<Image>("machineItem").sprite.name.Substring("packed".Length);
-            Play.Do("click " + id, "drag maskBar 0 0", "drag machineItem 300 -200");
-        }
+        for (int i = 1; i < 6; i++) BillItem();
         Play.Do("wait 1.5");
         Assert.All(tempVariable.vegWeight, w => Assert.InRange(int.Parse(w), 5, 14));
         Play.Do("click nextBtn", "wait 0.5");
@@ -238,9 +254,7 @@ public class VegTests
                 Bill();
                 Play.Do("click nextBtn", "wait 0.5");
                 Cash();
-                Play.Do("click nextBtn", "wait 0.5");
-                PayCoins();
-                Play.Do("click nextBtn", "wait 0.1");
+                Pay();
                 Assert.Equal("checkout-veg", Scene);
                 Bag();
                 Assert.Equal(c < 3, Play.Find("NextCustomerBtn") != null);
