@@ -61,10 +61,6 @@ public class DressTests
         Play.Do("click partBtn0");
         Assert.Contains("refused", Play.Do("drag item0_1 0 200"));
         Play.Do("click 1");
-        Assert.NotNull(Play.Find("adPop2"));
-
-        CG_MediationHandler.Instance.rewardBasedVideo.LoadTestAd();
-        Play.Do("click 1");
         Assert.NotNull(Play.Find("adPop1"));
         Play.Do("click playBtn");
         Assert.Equal("100000000000", PlayerPrefs.GetString("GirlDress"));
@@ -74,6 +70,9 @@ public class DressTests
 
         Play.Do("click p3BtnDown");
         Assert.Contains("refused", Play.Do("drag item0_7 0 200"));
+        CG_MediationHandler.Instance.rewardBasedVideo.SetNoFill(true);
+        Play.Do("click 7");
+        Assert.NotNull(Play.Find("adPop2"));
         Assert.NotNull(Play.Find("7"));
         PlayerPrefs.SetInt("GAME_UNLOCK", 1);
         Play.Do("click partBtn0", "click p3BtnUp", "click p3BtnDown");
@@ -103,7 +102,6 @@ public class DressTests
         Play.Do("click boxBtn");
         Assert.Null(Play.Find("dummyModel"));
         Assert.Contains("refused", Dress(0, 1));
-        CG_MediationHandler.Instance.rewardBasedVideo.LoadTestAd();
         Play.Do("click 1", "click playBtn");
         Assert.Equal("10000000", PlayerPrefs.GetString("Cake2"));
         Assert.Equal("00000000", PlayerPrefs.GetString("Cake1"));

@@ -46,11 +46,13 @@ public class GroomTests
 
     static GameObject[] Items() { return Enumerable.Range(0, Play.Find("beltItems").transform.childCount).Select(i => Play.Find("beltItems").transform.GetChild(i).gameObject).ToArray(); }
 
-    /// <summary>Drags the first open belt item that a bag takes onto that bag.</summary>
+    /// <summary>Drags the first open belt item that a bag takes onto that bag, waiting while none does
+    /// (items made before a bag changed still carry its old toy).</summary>
     static void Match()
     {
         var m = Belt;
-        var item = Items().First(g => g.GetComponent<CanvasGroup>().interactable && m.bagMngrs.Any(b => b.myID == g.GetComponent<MoveManager>().myID));
+        GameObject item;
+        for (int t = 0; (item = Items().FirstOrDefault(g => g.GetComponent<CanvasGroup>().interactable && m.bagMngrs.Any(b => b.myID == g.GetComponent<MoveManager>().myID))) == null && t < 20; t++) Play.Do("wait 0.5");
         var bag = m.bagMngrs.First(b => b.myID == item.GetComponent<MoveManager>().myID).transform.position;
         item.name = "picked";
         Play.Do("drag picked " + bag.x + " " + bag.y + " 0.1", "wait 1.2");

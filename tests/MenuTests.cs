@@ -82,14 +82,19 @@ public class MenuTests
     {
         Play.Start();
         var ads = CG_MediationHandler.Instance.rewardBasedVideo;
-        Assert.False(ads.IsLoaded());
+        Assert.True(ads.IsLoaded());
         int rewards = 0;
+        ads.SetNoFill(true);
         VideoAdHandler.Instance.ShowRewardVideo(() => rewards++);
         Assert.Equal(0, rewards);
+        Assert.False(ads.IsLoaded());
 
-        ads.LoadTestAd();
+        ads.SetNoFill(false);
+        VideoAdHandler.Instance.ShowRewardVideo(() => rewards++);
+        Assert.Equal(0, rewards);
+        Assert.True(ads.IsLoaded());
         VideoAdHandler.Instance.ShowRewardVideo(() => rewards++);
         Assert.Equal(1, rewards);
-        Assert.False(ads.IsLoaded());
+        Assert.True(ads.IsLoaded());
     }
 }

@@ -14,6 +14,7 @@ public static class Play
     {
         output = new StringWriter();
         Console.SetOut(output);
+        GoogleMobileAds.Api.RewardBasedVideoAd.Instance.SetNoFill(false);
         Program.Start(scene);
     }
 

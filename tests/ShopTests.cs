@@ -85,6 +85,19 @@ public class ShopTests
         }
     }
 
+    /// <summary>From the menu: the six locked shelf items unlocked by badge and playBtn, one a visit
+    /// since the menu asks for each ad; back in the menu.</summary>
+    static void UnlockByAds()
+    {
+        for (int i = 0; i < 6; i++)
+        {
+            Play.Do("click cleaning-shop", "wait 0.5");
+            Tray();
+            Play.Do("wait 2.1", "click reward" + i, "click playBtn", "click homeBtn", "wait 0.5");
+        }
+        Assert.Equal("111111", PlayerPrefs.GetString("Cleaning"));
+    }
+
     static int[] Asked() { return Play.Get<CleaningManager>("cleaning-shop").arr3.ToArray(); }
 
     static void Visitors()
@@ -101,7 +114,7 @@ public class ShopTests
     public void TrayMatchedThenFourVisitorsServed()
     {
         Play.Start();
-        PlayerPrefs.SetInt("GAME_UNLOCK", 1);
+        UnlockByAds();
         Play.Do("click cleaning-shop", "wait 0.5");
         var m = Play.Get<CleaningManager>("cleaning-shop");
         string first = m.trayItem[0].name;
@@ -135,13 +148,14 @@ public class ShopTests
         Play.Do("wait 2.1");
         Assert.Contains("refused", Play.Do("drag shelfItem13 400 -250"));
         Play.Do("click reward1");
-        Assert.NotNull(Play.Find("adPop2"));
-        CG_MediationHandler.Instance.rewardBasedVideo.LoadTestAd();
-        Play.Do("click reward1", "click playBtn");
+        Assert.NotNull(Play.Find("adPop1"));
+        Play.Do("click playBtn");
         Assert.Equal("010000", PlayerPrefs.GetString("Cleaning"));
         Assert.Null(Play.Find("reward1"));
         Assert.DoesNotContain("refused", Play.Do("drag shelfItem13 0 0"));
         Assert.Contains("refused", Play.Do("drag shelfItem2 0 0"));
+        Play.Do("click reward0");
+        Assert.NotNull(Play.Find("adPop2"));
 
         PlayerPrefs.SetInt("GAME_UNLOCK", 1);
         Play.Do("scene cleaning-shop");
@@ -155,7 +169,7 @@ public class ShopTests
     public void CleaningGoodsAreScannedPaidAndBagged()
     {
         Play.Start();
-        PlayerPrefs.SetInt("GAME_UNLOCK", 1);
+        UnlockByAds();
         Play.Do("click cleaning-shop", "wait 0.5");
         Visitors();
         Play.Do("click nextBtn", "wait 1.5");

@@ -30,6 +30,14 @@ public class VegTests
         Play.Do("click nextBtn", "wait 0.5");
     }
 
+    /// <summary>From the menu: the six locked vegetables unlocked as a player does, by badge and playBtn,
+    /// one a visit since the menu asks for each ad; back in the menu.</summary>
+    public static void UnlockByAds()
+    {
+        for (int i = 0; i < 6; i++) Play.Do("click veg-shop", "wait 0.5", "click reward" + i, "click playBtn", "click homeBtn", "wait 0.5");
+        Assert.Equal("111111", PlayerPrefs.GetString("Veg"));
+    }
+
     /// <summary>The vegetable on the scale: its packed sprite's number, the name of its label button.</summary>
     static string OnScale() { return Play.Get<Image>("machineItem").sprite.name.Substring("packed".Length); }
 
@@ -88,7 +96,7 @@ public class VegTests
     public void FourCustomersPickTheirVegetables()
     {
         Play.Start();
-        PlayerPrefs.SetInt("GAME_UNLOCK", 1);
+        UnlockByAds();
         Play.Do("click veg-shop", "wait 0.5");
         for (int c = 0; c < 4; c++)
         {
@@ -108,7 +116,7 @@ public class VegTests
     public void WrongVegetableOrFarDropAddsNothing()
     {
         Play.Start();
-        PlayerPrefs.SetInt("GAME_UNLOCK", 1);
+        UnlockByAds();
         Play.Do("click veg-shop", "wait 0.5");
         int[] wanted = Wanted();
         int other = Enumerable.Range(0, 24).First(i => !wanted.Contains(i));
@@ -128,17 +136,16 @@ public class VegTests
         Assert.NotNull(Play.Find("reward1"));
 
         Play.Do("click reward1");
-        Assert.NotNull(Play.Find("adPop2"));
-        Assert.Null(Play.Find("adPop1"));
-
-        CG_MediationHandler.Instance.rewardBasedVideo.LoadTestAd();
-        Play.Do("click reward1");
         Assert.NotNull(Play.Find("adPop1"));
         Play.Do("click playBtn");
         Assert.Equal("010000", PlayerPrefs.GetString("Veg"));
         Assert.Null(Play.Find("reward1"));
         Assert.DoesNotContain("refused", Play.Do("drag veg7 0 0"));
         Assert.Contains("refused", Play.Do("drag veg0 0 0"));
+
+        Play.Do("click reward0");
+        Assert.NotNull(Play.Find("adPop2"));
+        Assert.Null(Play.Find("adPop1"));
 
         Play.Do("click restartBtn", "wait 0.1");
         Assert.DoesNotContain("refused", Play.Do("drag veg7 0 0"));
@@ -167,7 +174,7 @@ public class VegTests
     public void BillingWeighsLabelsAndBagsEachItem()
     {
         Play.Start();
-        PlayerPrefs.SetInt("GAME_UNLOCK", 1);
+        UnlockByAds();
         PickAll();
         Play.Do("wait 2");
         Assert.NotEqual("", Play.Get<Text>("machineDisp").text);
@@ -199,7 +206,7 @@ public class VegTests
     public void CashTotalsTheScannedWeights()
     {
         Play.Start();
-        PlayerPrefs.SetInt("GAME_UNLOCK", 1);
+        UnlockByAds();
         PickAll();
         Bill();
         Play.Do("click nextBtn", "wait 1.5");
@@ -243,7 +250,7 @@ public class VegTests
     public void TwoRoundsOfFourCustomersToCheckout()
     {
         Play.Start();
-        PlayerPrefs.SetInt("GAME_UNLOCK", 1);
+        UnlockByAds();
         for (int round = 0; round < 2; round++)
         {
             PickAll();

@@ -1,5 +1,6 @@
-// Stand-in for the GoogleMobileAds rewarded video service. There is no ad network here: a load
-// answers failed-to-load and no ad is ever ready, unless a test's own call to LoadTestAd makes one.
+// Stand-in for the GoogleMobileAds rewarded video service. There is no ad network here, so each load
+// fills with a blank ad (loaded, ready); showing a ready ad answers rewarded, then closed, and uses it
+// up; the next load fills again. Only a test's own call to SetNoFill makes loads answer no fill.
 using System;
 
 namespace GoogleMobileAds.Api
@@ -21,6 +22,7 @@ namespace GoogleMobileAds.Api
     {
         static readonly RewardBasedVideoAd instance = new RewardBasedVideoAd();
         bool loaded;
+        bool noFill;
 
         public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
@@ -31,15 +33,20 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request)
         {
-            if (loaded) return;
-            OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = "No fill" });
-        }
-
-        /// <summary>For tests only: an ad becomes ready, as a network that filled the request.</summary>
-        public void LoadTestAd()
-        {
+            if (noFill)
+            {
+                OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = "No fill" });
+                return;
+            }
             loaded = true;
             OnAdLoaded?.Invoke(this, EventArgs.Empty);
+        }
+
+        /// <summary>For tests only: with true the ready ad is gone and loads answer no fill; false fills again.</summary>
+        public void SetNoFill(bool on)
+        {
+            noFill = on;
+            if (on) loaded = false;
         }
 
         public bool IsLoaded() { return loaded; }
