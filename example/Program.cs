@@ -58,13 +58,15 @@ public static class Program
 
     /// <summary>The first active object of that name that a touch can reach, or null with a line saying why.
     /// A touch passes through an object whose CanvasGroup (its own or a parent's) is not interactable
-    /// or blocks no raycasts.</summary>
+    /// or blocks no raycasts, or that is drawn at scale 0. As in Unity, a scene's new objects have
+    /// started before a touch is handled.</summary>
     static GameObject Target(string name)
     {
+        Engine.StartNew();
         var named = Engine.AllObjects().Where(g => g.name == name && g.activeInHierarchy).ToList();
         if (named.Count == 0) { Console.WriteLine("no active object named " + name); return null; }
         var go = named.FirstOrDefault(Reachable);
-        if (go == null) Console.WriteLine("refused: " + name + " is locked");
+        if (go == null) Console.WriteLine("refused: " + name + " is locked or drawn at scale 0");
         return go;
     }
 
@@ -74,6 +76,7 @@ public static class Program
         {
             var cg = t.GetComponent<CanvasGroup>();
             if (cg != null && (!cg.interactable || !cg.blocksRaycasts)) return false;
+            if (t.localScale.x == 0 || t.localScale.y == 0) return false;
         }
         return true;
     }

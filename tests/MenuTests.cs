@@ -71,6 +71,14 @@ public class MenuTests
     }
 
     [Fact]
+    public void ClickRightAfterRestartReachesTheReloadedScene()
+    {
+        Play.Start("can");
+        Play.Do("click restartBtn", "click homeBtn", "wait 0.5");
+        Assert.NotNull(Play.Find("menu"));
+    }
+
+    [Fact]
     public void MoreButtonAsksThePanelToShow()
     {
         Play.Start();

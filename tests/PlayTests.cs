@@ -29,6 +29,16 @@ public class PlayTests
     }
 
     [Fact]
+    public void ShrunkPatternPopupTakesNoSecondPick()
+    {
+        Play.Start("can");
+        Play.Do("wait 1.5", "click pattern0", "wait 1");
+        Assert.Contains("refused", Play.Do("click pattern1"));
+        Assert.Null(Play.Find("pattern1Step"));
+        Assert.NotNull(Play.Find("pattern0Step"));
+    }
+
+    [Fact]
     public void CanPatternWithTwoSlotsOfOneLayer()
     {
         Play.Start("can");

@@ -42,9 +42,7 @@ namespace UnityEngine
             frameCount++;
             now += deltaTime;
             Time.deltaTime = deltaTime;
-            var behaviours = AllObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
-            foreach (var mb in behaviours)
-                if (!mb.started && Runs(mb)) { mb.started = true; Call(mb, "Start", null); }
+            var behaviours = StartNew();
             foreach (var mb in behaviours)
                 if (mb.started && Runs(mb)) Call(mb, "Update", null);
             foreach (var inv in invokes.Where(i => i.due <= now + 1e-6).OrderBy(i => i.due).ToList())
@@ -67,6 +65,16 @@ namespace UnityEngine
                 activeScene = name;
                 scenes[name]();
             }
+        }
+
+        /// <summary>Host: calls Start on each active behaviour that has not started (as Unity does before
+        /// a frame's input and updates); returns the active behaviours.</summary>
+        public static List<MonoBehaviour> StartNew()
+        {
+            var behaviours = AllObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
+            foreach (var mb in behaviours)
+                if (!mb.started && Runs(mb)) { mb.started = true; Call(mb, "Start", null); }
+            return behaviours;
         }
 
         static bool Runs(MonoBehaviour mb) { return !mb.destroyed && mb.enabled && mb.gameObject.activeInHierarchy; }
