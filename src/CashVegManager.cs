@@ -97,11 +97,11 @@ public class CashVegManager : MonoBehaviour
                 spark.Emit(30);
                 scanner.SetActive(false);
                 print("-------------------------------Count value ---------------------------- :" + Count);
-                // After the sixth drop Count is 6 and tableItem[6] is out of range, so the reset
-                // is skipped.
+                // Count has already moved on, so Count - 1 is the item just dropped; the next item
+                // stays at its own spot.
                 if (Count < 6)
                 {
-                    tableItem[Count].transform.position = pos;
+                    tableItem[Count - 1].transform.position = pos;
                 }
             }
             else

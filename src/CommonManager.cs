@@ -108,7 +108,9 @@ public class CommonManager : MonoBehaviour {
 			}
 			while (totalValue >= moneyVal[i]) {
 				totalValue -= moneyVal [i];
-				Vector3 targetPos = parentObj.transform.position;
+				// CreateGameObject sets this as the local position under parentObj, so the pile is
+				// scattered around the parent.
+				Vector3 targetPos = Vector3.zero;
 				// Integer Range, so each item is offset by a whole number from -10 to 9 to scatter
 				// the pile.
 				float randx = Random.Range (-10, 10);

@@ -51,9 +51,9 @@ public class ItemDragManager1 : MonoBehaviour
         for (int i = 0; i < dragObjs.Length; i++)
         {
             float x = 0, y = 0;
-            Sprite sp = destObjs[i].GetComponent<UnityEngine.UI.Image>().sprite;
+            Sprite sp = destObjs[itemAry[i]].GetComponent<UnityEngine.UI.Image>().sprite;
             dragObjs[i].GetComponent<UnityEngine.UI.Image>().sprite = sp;
-            dragObjs[i].GetComponent<ItemManager>().myGroup = destObjs[i].GetComponent<ItemManager>().myGroup;
+            dragObjs[i].GetComponent<ItemManager>().myGroup = destObjs[itemAry[i]].GetComponent<ItemManager>().myGroup;
             x = sp.bounds.size.x * 100;
             y = sp.bounds.size.y * 100;
             dragObjs[i].GetComponent<RectTransform>().sizeDelta = new Vector2(x, y);

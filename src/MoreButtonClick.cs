@@ -16,8 +16,9 @@ public class MoreButtonClick : UnityEngine.EventSystems.EventTrigger
 
 	public override void OnPointerClick(UnityEngine.EventSystems.PointerEventData data)
 	{
-		// moreManager stays null when no "MoreGamesManager" object existed at Start.
-		moreManager.Show ();
+		// moreManager stays null when no "MoreGamesManager" object existed at Start; the click then does nothing.
+		if (moreManager != null)
+			moreManager.Show ();
 	}
 
 }

@@ -20,10 +20,10 @@ public class checkoutVeg : MonoBehaviour {
     void Start () {
         for (int a = 0; a < 6; a++)
         {
-            // Only the table items get sprites and labels here; bagItem images keep the sprites
-            // they already have.
+            // The bag images show the same vegetables as the table items.
             barcode1[a].text = tempVariable.vegWeight[a];
             tableItem[a].sprite = tempVariable.vegSp[a];
+            bagItem[a].sprite = tempVariable.vegSp[a];
         }
         // CharCount must be below the length of vegCharNo; endLevel stops offering customers once
         // it reaches 4.

@@ -122,17 +122,19 @@ public class GroomTests
     public void SixPlacesLitByTheirProducts()
     {
         Play.Start("shelf-six");
-        Assert.Equal("goods4", Play.Get<Image>("product4").sprite.name);
+        System.Func<int, int> place = g => int.Parse(Play.Get<Image>("product" + g).sprite.name.Substring("goods".Length));
+        int wrong = (place(4) + 1) % 6;
         var start = Play.Find("product4").transform.position;
-        Play.Do("drag product4 " + (-250 + 100 * 3) + " 200");
+        Play.Do("drag product4 " + (-250 + 100 * wrong) + " 200");
         Assert.Equal(start, Play.Find("product4").transform.position);
-        Assert.NotEqual(Color.white, Play.Get<Image>("place3").color);
+        Assert.NotEqual(Color.white, Play.Get<Image>("place" + wrong).color);
         string said = "";
         for (int g = 0; g < 6; g++)
         {
-            said += Play.Do("drag product" + g + " " + (-250 + 100 * g) + " 200");
+            int p = place(g);
+            said += Play.Do("drag product" + g + " " + (-250 + 100 * p) + " 200");
             Assert.Null(Play.Find("product" + g));
-            Assert.Equal(Color.white, Play.Get<Image>("place" + g).color);
+            Assert.Equal(Color.white, Play.Get<Image>("place" + p).color);
         }
         Assert.Contains("Level finished", said);
     }

@@ -234,6 +234,7 @@ public class VegTests
         Play.Do("scene money");
         var coins = Engine.AllObjects().Where(g => g.activeInHierarchy && g.transform.parent != null && g.transform.parent.name == "coins").ToList();
         Assert.Equal(new[] { "20", "10", "5", "2", "1" }, coins.Select(c => c.name));
+        Assert.All(coins, c => Assert.True(Vector3.Distance(Play.Find("coins").transform.position, c.transform.position) < 15));
 
         var start = coins[0].transform.position;
         Play.Do("drag 20 0 0");
@@ -264,6 +265,7 @@ public class VegTests
                 Pay();
                 Assert.Equal("checkout-veg", Scene);
                 Bag();
+                Assert.Equal(tempVariable.vegSp, Enumerable.Range(0, 6).Select(i => Play.Get<Image>("bagItem" + i).sprite));
                 Assert.Equal(c < 3, Play.Find("NextCustomerBtn") != null);
                 Assert.Equal(c == 3, Play.Find("nextBtn") != null);
                 if (round == 0) Assert.Equal(c == 3 ? 1 : 0, PlayerPrefs.GetInt("Level1"));
