@@ -97,12 +97,9 @@ public class CashVegManager : MonoBehaviour
                 spark.Emit(30);
                 scanner.SetActive(false);
                 print("-------------------------------Count value ---------------------------- :" + Count);
-                // Count has already moved on, so Count - 1 is the item just dropped; the next item
-                // stays at its own spot.
-                if (Count < 6)
-                {
-                    tableItem[Count - 1].transform.position = pos;
-                }
+                // Uses Count - 1 because Count has already moved on; the next item stays at its own
+                // spot.
+                tableItem[Count - 1].transform.position = pos;
             }
             else
             {
